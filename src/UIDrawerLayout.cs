@@ -193,6 +193,7 @@ namespace Shared
                 case EventActions.Down:
                     mLastX = point.X;
                     mLastY = point.Y;
+                    deltaX = 0;
                     System.Console.WriteLine(string.Format("DrawerLayout:EventActions.Down XXX{0}", mLastX));
                     break;
                 case EventActions.Move:
