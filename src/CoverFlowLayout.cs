@@ -218,8 +218,7 @@ namespace Shared
                         this.CoverFlowLayout.PageIndex = pageIndex;
 
                         System.Console.WriteLine(string.Format("pageIndex-------{0}", pageIndex));
-                        this.CoverFlowLayout.iosUIPageControl.CurrentPage = pageIndex;
-                        this.CoverFlowLayout.PageChange?.Invoke(this.CoverFlowLayout, this.CoverFlowLayout.pageIndex);
+                        this.CoverFlowLayout.iosUIPageControl.CurrentPage = this.CoverFlowLayout.pageIndex;
                     }
                 };
             }

@@ -98,7 +98,7 @@ public class CoverFlowLayoutTests
         Assert.Equal(315, ScrollView.ContentOffset.X);
         Assert.Equal(1, carousel.PageIndex);
         Assert.Equal(1, Dots.CurrentPage);
-        Assert.Equal(1, changes.Last());
+        Assert.Equal(new[] { 1 }, changes);
     }
 
     [Fact]
