@@ -160,7 +160,7 @@ namespace Shared
 
         /// <summary>
         /// Snaps the panel back to the position of the current state after a drag that was too
-        /// short.
+        /// short or was cancelled.
         /// </summary>
         public void ResetView()
         {
@@ -228,6 +228,9 @@ namespace Shared
 
                     System.Console.WriteLine("DrawerLayout:EventActions.Up");
                     break;
+                case EventActions.Cancel:
+                    ResetView();
+                    break;
             }
         }
 
@@ -251,6 +254,10 @@ namespace Shared
                     if (mLastX < 10)
                     {
                         MoveLeftView(deltaX);
+                    }
+                    else
+                    {
+                        deltaX = 0;
                     }
                 }
             }

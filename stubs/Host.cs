@@ -12,6 +12,12 @@ namespace UIKit
         /// </summary>
         public static void Finger(UIView root, params CGPoint[] points)
         {
+            Finger(root, false, points);
+        }
+
+        /// <summary>As Finger, but when cancelled the system cancels the touch at the last point instead of ending it.</summary>
+        public static void Finger(UIView root, bool cancelled, params CGPoint[] points)
+        {
             UIEvent evt = new UIEvent();
             UIView view = root.HitTest(points[0], evt);
             if (view == null)
@@ -21,7 +27,11 @@ namespace UIKit
             {
                 view.TouchesMoved(new NSSet(new UITouch(root, points[i])), evt);
             }
-            view.TouchesEnded(new NSSet(new UITouch(root, points[points.Length - 1])), evt);
+            NSSet last = new NSSet(new UITouch(root, points[points.Length - 1]));
+            if (cancelled)
+                view.TouchesCancelled(last, evt);
+            else
+                view.TouchesEnded(last, evt);
         }
 
         /// <summary>

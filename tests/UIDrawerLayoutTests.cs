@@ -89,6 +89,10 @@ public class UIDrawerLayoutTests
         Finger(5, 250);
         Assert.Equal(-130, xBeforeRelease);
         Assert.Equal(0, Panel.Frame.X);
+
+        drawer.CloseLeftMenu();
+        Host.Finger(root.RealView, true, new CGPoint(5, 100), new CGPoint(250, 100));
+        Assert.Equal(-375, Panel.Frame.X);
     }
 
     [Fact]
