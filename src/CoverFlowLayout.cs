@@ -218,7 +218,6 @@ namespace Shared
                         this.CoverFlowLayout.PageIndex = pageIndex;
 
                         System.Console.WriteLine(string.Format("pageIndex-------{0}", pageIndex));
-                        this.CoverFlowLayout.iosUIPageControl.CurrentPage = this.CoverFlowLayout.pageIndex;
                     }
                 };
             }
