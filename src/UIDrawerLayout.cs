@@ -32,14 +32,14 @@ namespace Shared
             viewGroup.Layer.MasksToBounds = true;
 
             leftView = new UIView();
-            CGRect vvv = leftView.Frame;
-            vvv.Y = 0;
-            vvv.X = 0;
-            vvv.Width = Application.CurrentWidth;
-            vvv.Height = Application.CurrentHeight;
+            CGRect frame = leftView.Frame;
+            frame.Y = 0;
+            frame.X = 0;
+            frame.Width = Application.CurrentWidth;
+            frame.Height = Application.CurrentHeight;
             // Parks the panel fully off-screen to the left, e.g. a width of 375 gives X = -375.
-            vvv.X = -Application.CurrentWidth;
-            leftView.Frame = vvv;
+            frame.X = -Application.CurrentWidth;
+            leftView.Frame = frame;
             // Alpha of 99 out of 255 gives a translucent dark backdrop behind the drawer content.
             leftView.BackgroundColor = UIColor.FromRGBA(0, 0, 0, 99);
             viewGroup.AddSubview(leftView);
@@ -129,30 +129,30 @@ namespace Shared
 
 
         /// <summary>
-        /// XX is the finger offset since touch down. An open drawer follows only leftward drags and
+        /// offsetX is the finger offset since touch down. An open drawer follows only leftward drags and
         /// a closed one only rightward drags, so the panel never goes past fully open or fully
         /// closed.
         /// </summary>
-        public void MoveLeftView(nfloat XX)
+        public void MoveLeftView(nfloat offsetX)
         {
             if (IsDrawerOpen)
             {
-                if (XX < 0)
+                if (offsetX < 0)
                 {
                     CGRect temp2 = leftView.Frame;
-                    temp2.X = 0 + XX;
+                    temp2.X = 0 + offsetX;
                     leftView.Frame = temp2;
                 }
 
             }
             else
             {
-                if (XX > 0)
+                if (offsetX > 0)
                 {
                     CGRect temp2 = leftView.Frame;
                     // Closed drawer slides in from its parked place, e.g. width 375 and a 100 drag
                     // gives X = -275.
-                    temp2.X = -mUIDrawerLayout.Frame.Size.Width + XX;
+                    temp2.X = -mUIDrawerLayout.Frame.Size.Width + offsetX;
                     leftView.Frame = temp2;
                 }
             }
@@ -182,7 +182,7 @@ namespace Shared
         nfloat mLastY;
         int mTouchSlop = 3;
         nfloat deltaX;
-        void MYTouchEvent(EventActions eventAction, CGPoint point)
+        void DrawerTouchEvent(EventActions eventAction, CGPoint point)
         {
             // While locked, touches reaching here are ignored completely, including Down, so no
             // drag state is recorded.
@@ -204,7 +204,7 @@ namespace Shared
 
                     // A drag must cover at least half the container width to change state, e.g.
                     // 188 or more on a width of 375.
-                    if (Math.Abs((float)deltaX) >= (mUIDrawerLayout.Frame.Size.Width / 2))
+                    if (Math.Abs(deltaX) >= (mUIDrawerLayout.Frame.Size.Width / 2))
                     {
                         // The sign gives the direction, so a long drag always sets the state even
                         // when it already matches, and the panel is then snapped into place.
@@ -310,23 +310,23 @@ namespace Shared
                 System.Console.WriteLine("MyUIDrawerLayout:TouchesBegan");
                 // Touches go both to the general handler and to the drawer's own drag logic.
                 mUIDrawerLayout?.TouchEvent(EventActions.Down, (touches.AnyObject as UITouch).LocationInView(this));
-                mUIDrawerLayout?.MYTouchEvent(EventActions.Down, (touches.AnyObject as UITouch).LocationInView(this));
+                mUIDrawerLayout?.DrawerTouchEvent(EventActions.Down, (touches.AnyObject as UITouch).LocationInView(this));
             }
             public override void TouchesMoved(NSSet touches, UIEvent evt)
             {
                 mUIDrawerLayout?.TouchEvent(EventActions.Move, (touches.AnyObject as UITouch).LocationInView(this));
-                mUIDrawerLayout?.MYTouchEvent(EventActions.Move, (touches.AnyObject as UITouch).LocationInView(this));
+                mUIDrawerLayout?.DrawerTouchEvent(EventActions.Move, (touches.AnyObject as UITouch).LocationInView(this));
             }
             public override void TouchesEnded(NSSet touches, UIEvent evt)
             {
                 mUIDrawerLayout?.TouchEvent(EventActions.Up, (touches.AnyObject as UITouch).LocationInView(this));
-                mUIDrawerLayout?.MYTouchEvent(EventActions.Up, (touches.AnyObject as UITouch).LocationInView(this));
+                mUIDrawerLayout?.DrawerTouchEvent(EventActions.Up, (touches.AnyObject as UITouch).LocationInView(this));
                 System.Console.WriteLine("MyUIDrawerLayout:TouchesEnded");
             }
             public override void TouchesCancelled(NSSet touches, UIEvent evt)
             {
                 mUIDrawerLayout?.TouchEvent(EventActions.Cancel, (touches.AnyObject as UITouch).LocationInView(this));
-                mUIDrawerLayout?.MYTouchEvent(EventActions.Cancel, (touches.AnyObject as UITouch).LocationInView(this));
+                mUIDrawerLayout?.DrawerTouchEvent(EventActions.Cancel, (touches.AnyObject as UITouch).LocationInView(this));
             }
 
             public override void AddSubview(UIView view)
