@@ -208,10 +208,9 @@ namespace Shared
                 this.CoverFlowLayout = CoverFlowLayout;
                 DecelerationEnded += (s, e) =>
                 {
-                    MyCoverFlowLayout uIScrollView = s as MyCoverFlowLayout;
                     // The offset is divided by the frame width less _RowPadding to estimate the
                     // page number, and Convert.ToInt32 rounds to the nearest whole number.
-                    int pageIndex = System.Convert.ToInt32(uIScrollView.ContentOffset.X / (uIScrollView.Frame.Width - this.CoverFlowLayout._RowPadding));
+                    int pageIndex = System.Convert.ToInt32(ContentOffset.X / (Frame.Width - this.CoverFlowLayout._RowPadding));
 
                     if (this.CoverFlowLayout.PageIndex != pageIndex)
                     {
